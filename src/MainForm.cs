@@ -122,9 +122,9 @@ namespace Minesweeper02
 		}
 
 		/// <summary>
-		/// Draws a value as three digit images into the shared numberform and returns its image, so
-		/// every caller gets the same image object. Digits fill from the right: 42 draws 0, 4, 2,
-		/// and values over 999 keep only their last three digits.
+		/// Draws a value as three digit images into numberform and returns a copy of its image, so
+		/// the counter and the clock each keep their own picture. Digits fill from the right: 42
+		/// draws 0, 4, 2, and values over 999 keep only their last three digits.
 		/// </summary>
 		private Image DrawNumber(int n)
 		{
@@ -149,7 +149,7 @@ namespace Minesweeper02
 					n = (int)Math.Floor((double)(n/10));
 				}
 			}
-			return this.numberform.Img;
+			return (Image)this.numberform.Img.Clone();
 		}
 
 		private void StopGame()
@@ -795,6 +795,7 @@ namespace Minesweeper02
 			
 			mb.RestartAttributeGame();
 			mf.ResetBeginImage(this.arrayMineStatus[9]);
+			mineform.Image = mf.Img;
 			remainmine.Image = this.DrawNumber(this.totalMine);
 			time = 0;
 			clock.Image = DrawNumber(time);
@@ -855,9 +856,10 @@ namespace Minesweeper02
 		{
 			contentsform = new ContentsHelp();
 			// Each help window runs its dialog on its own new thread, so the game window stays
-			// usable while it is open.
+			// usable while it is open; a background thread doesn't keep the program alive after it.
 			ThreadStart ts = new ThreadStart(contentsform.Screendialog);
 			Thread t = new Thread(ts);
+			t.IsBackground = true;
 			t.Start();
 		}
 
@@ -866,15 +868,15 @@ namespace Minesweeper02
 			aboutusform = new Aboutus();
 			ThreadStart ts = new ThreadStart(aboutusform.Screendialog);
 			Thread t = new Thread(ts);
+			t.IsBackground = true;
 			t.Start();
 		} 
 
 		private void timer_Tick(object sender, System.EventArgs e)
 		{
 			time++;
-			// DrawNumber redraws numberform, and the clock then takes that shared image.
-			DrawNumber(time);
-			clock.Image = numberform.Img;
+			// DrawNumber redraws numberform, and the clock takes the copy that it returns.
+			clock.Image = DrawNumber(time);
 		}
 
 		private void face_mousedown(object sender, System.Windows.Forms.MouseEventArgs e)
