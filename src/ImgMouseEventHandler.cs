@@ -54,16 +54,17 @@ namespace Minesweeper02
 
 		public void MouseDown(object sender, MouseEventArgs e)
 		{
-			bool other = (e.Button == MouseButtons.Left) ? right : left;
-			if(e.Button == MouseButtons.Left) left = true;
-			else if(e.Button == MouseButtons.Right) right = true;
-			else return;
-			if(bothReleased || !OnBoard(e)) return;
+			// Under Mono e.Button names every button held once this one is down, under Windows
+			// only this one: the held buttons are kept here.
+			bool wasLeft = left, wasRight = right;
+			if((e.Button & MouseButtons.Left) != 0) left = true;
+			if((e.Button & MouseButtons.Right) != 0) right = true;
+			if((left == wasLeft && right == wasRight) || bothReleased || !OnBoard(e)) return;
 
 			lastX = e.X/itemWidth;
 			lastY = e.Y/itemHeight;
 			outside = false;
-			if(other) Raise(EventList.BothDown);
+			if(left && right) Raise(EventList.BothDown);
 			else if(left) Raise(EventList.LeftDown);
 			else Raise(EventList.RightClick);
 		}
@@ -87,18 +88,22 @@ namespace Minesweeper02
 
 		public void MouseUp(object sender, MouseEventArgs e)
 		{
-			bool both = left && right;
-			if(e.Button == MouseButtons.Left) left = false;
-			else if(e.Button == MouseButtons.Right) right = false;
-			else return;
-
 			if(bothReleased)
 			{
-				bothReleased = left || right;
+				ResetAttribute();
 				return;
 			}
+			// With one button held, e.Button names it both under Mono (the buttons held before the
+			// release) and under Windows (the one released); two held are told apart here.
+			bool both = left && right;
+			bool click = both || (left && (e.Button & MouseButtons.Left) != 0);
 			if(both) bothReleased = true;
-			if(!OnBoard(e) || (!both && e.Button != MouseButtons.Left)) return;
+			else
+			{
+				if((e.Button & MouseButtons.Left) != 0) left = false;
+				if((e.Button & MouseButtons.Right) != 0) right = false;
+			}
+			if(!click || !OnBoard(e)) return;
 			lastX = e.X/itemWidth;
 			lastY = e.Y/itemHeight;
 			Raise(both ? EventList.BothClick : EventList.LeftClick);

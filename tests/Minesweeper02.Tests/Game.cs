@@ -123,16 +123,16 @@ namespace Minesweeper02.Tests
             Assert.Empty(left);
         }
 
-        /// <summary>Waits up to ten seconds for a window of type T that another thread shows.</summary>
-        protected static T WaitFor<T>() where T : Form
+        /// <summary>Waits up to ten seconds for a window of the type that another thread shows.</summary>
+        protected static Form WaitFor(Type window)
         {
             for (int n = 0; n < 200; n++)
             {
                 foreach (Form f in Application.OpenForms)
-                    if (f is T && f.Visible) return (T)f;
+                    if (f.GetType() == window && f.Visible) return f;
                 Thread.Sleep(50);
             }
-            throw new TimeoutException(typeof(T).Name);
+            throw new TimeoutException(window.Name);
         }
     }
 }

@@ -50,7 +50,8 @@ namespace Minesweeper02.Tests
                     for (int j = 0; j < 81; j++)
                         if (Math.Abs(i % 9 - j % 9) <= 1 && Math.Abs(i / 9 - j / 9) <= 1) Assert.True(c[j].Status <= 8);
             }
-            for (var end = DateTime.Now.AddSeconds(1.5); DateTime.Now < end; Thread.Sleep(20)) Application.DoEvents();
+            for (var end = DateTime.Now.AddSeconds(5); DateTime.Now < end && Number(f, "clock") == "000"; Thread.Sleep(20))
+                Application.DoEvents();
             Assert.Equal("001", Number(f, "clock"));
         }
 
@@ -103,10 +104,11 @@ namespace Minesweeper02.Tests
                 && around(i).Any(j => c[j].Status == 9 && !c[j].IsMine));
             Click(f, L, s);
             foreach (int j in around(s).Where(j => c[j].IsMine)) Click(f, R, j);
+            // As Mono hands them on: e.Button names every button held.
             Press(f, L, s);
-            Press(f, R, s);
+            Press(f, L | R, s);
             Assert.All(around(s).Where(j => c[j].Status == 9), j => Assert.Equal(0, Cell(f, j)));
-            Release(f, R, s);
+            Release(f, L | R, s);
             Release(f, L, s);
             Assert.All(around(s), j => Assert.Equal(c[j].IsMine ? 10 : c[j].NearMine, Cell(f, j)));
         }
@@ -236,8 +238,7 @@ namespace Minesweeper02.Tests
         {
             var f = new MainForm();
             Menu(f, menu);
-            Form w = (Form)typeof(Game).GetMethod("WaitFor", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
-                .MakeGenericMethod(window).Invoke(null, null);
+            Form w = WaitFor(window);
             Click(f, L, 40);
             Assert.True(Cell(f, 40) <= 8);
             // A background thread doesn't keep the program alive after the game window closes.

@@ -99,7 +99,8 @@ namespace Minesweeper02.Tests
             Do("Down", L, 8, 8); Do("Move", L, 9, 9); Do("Move", L, 24, 8); Do("Move", L, -1, 8); Do("Move", L, 200, 8);
             Do("Move", L, 24, 24); Do("Up", L, 24, 24);
             Do("Down", R, 8, 8); Do("Up", R, 8, 8);
-            Do("Down", L, 8, 8); Do("Down", R, 8, 8); Do("Move", L, 24, 8); Do("Up", R, 24, 8); Do("Move", L, 40, 8); Do("Up", L, 40, 8);
+            // Mono names every button held in e.Button, before a release and after a press.
+            Do("Down", L, 8, 8); Do("Down", L | R, 8, 8); Do("Move", L | R, 24, 8); Do("Up", L | R, 24, 8); Do("Move", L, 40, 8); Do("Up", L, 40, 8);
             Do("Down", L, 8, 8); Do("Move", L, 8, 200); Do("Up", L, 8, 200);
             Do("Down", L, 8, 8); ime.ResetAttribute(); Do("Move", L, 24, 8);
             Assert.Equal(new[] { "LeftDown 00", "LeftMove 10", "LeftOut 10", "LeftMove 11", "LeftClick 11", "RightClick 00",
