@@ -46,6 +46,13 @@ namespace Minesweeper02
 			return e.X >= 0 && e.Y >= 0 && e.X/itemWidth < columns && e.Y/itemHeight < rows;
 		}
 
+		private void MoveTo(MouseEventArgs e)
+		{
+			lastX = e.X/itemWidth;
+			lastY = e.Y/itemHeight;
+			outside = false;
+		}
+
 		private void Raise(EventList ev)
 		{
 			iea.Active(lastX,lastY,ev);
@@ -61,9 +68,7 @@ namespace Minesweeper02
 			if((e.Button & MouseButtons.Right) != 0) right = true;
 			if((left == wasLeft && right == wasRight) || bothReleased || !OnBoard(e)) return;
 
-			lastX = e.X/itemWidth;
-			lastY = e.Y/itemHeight;
-			outside = false;
+			MoveTo(e);
 			if(left && right) Raise(EventList.BothDown);
 			else if(left) Raise(EventList.LeftDown);
 			else Raise(EventList.RightClick);
@@ -80,9 +85,7 @@ namespace Minesweeper02
 				return;
 			}
 			if(!outside && e.X/itemWidth == lastX && e.Y/itemHeight == lastY) return;
-			lastX = e.X/itemWidth;
-			lastY = e.Y/itemHeight;
-			outside = false;
+			MoveTo(e);
 			Raise(both ? EventList.BothMove : EventList.LeftMove);
 		}
 
@@ -104,8 +107,7 @@ namespace Minesweeper02
 				if((e.Button & MouseButtons.Right) != 0) right = false;
 			}
 			if(!click || !OnBoard(e)) return;
-			lastX = e.X/itemWidth;
-			lastY = e.Y/itemHeight;
+			MoveTo(e);
 			Raise(both ? EventList.BothClick : EventList.LeftClick);
 		}
 	}

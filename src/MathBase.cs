@@ -108,6 +108,14 @@ namespace Minesweeper02
 			Draw(i,status);
 		}
 
+		/// <summary>
+		/// Whether cell i is still covered, with or without '?': it can be pressed and opened.
+		/// </summary>
+		private bool Closed(int i)
+		{
+			return cells[i].Status == Covered || cells[i].Status == Question;
+		}
+
 		private void Press(int x,int y,bool both)
 		{
 			Lift();
@@ -116,7 +124,7 @@ namespace Minesweeper02
 			press.Add(i);
 			foreach(int j in press)
 			{
-				if(cells[j].Status != Covered && cells[j].Status != Question) continue;
+				if(!Closed(j)) continue;
 				pressed.Add(j);
 				Draw(j,0);
 			}
@@ -140,7 +148,7 @@ namespace Minesweeper02
 		/// </summary>
 		private void Open(int i)
 		{
-			if(cells[i].Status != Covered && cells[i].Status != Question) return;
+			if(!Closed(i)) return;
 			if(cells[i].IsMine)
 			{
 				if(!IsFinished) hit = i;
