@@ -135,7 +135,7 @@ namespace Minesweeper02
 				{
 					r = n%10;
 					numberform.DrawItem(arrayNumber[r],2-i,0);
-					n = (int)Math.Floor((double)(n/10));
+					n = n/10;
 				}
 			}
 			else //负数的处理.
@@ -146,7 +146,7 @@ namespace Minesweeper02
 				{
 					r = n%10;
 					numberform.DrawItem(arrayNumber[r],2-i,0);
-					n = (int)Math.Floor((double)(n/10));
+					n = n/10;
 				}
 			}
 			return (Image)this.numberform.Img.Clone();
@@ -168,7 +168,6 @@ namespace Minesweeper02
 				// dialog.
 				if(time < this.bestTimeLevel)
 				{
-					MineResourceSet mrs = new MineResourceSet("Play.resources");
 					useNewBestTime();
 				}
 			}
@@ -479,7 +478,7 @@ namespace Minesweeper02
 			// face
 			// 
 			this.face.Image = ((System.Drawing.Image)(resources.GetObject("face.Image")));
-			this.face.Location = new System.Drawing.Point((int)Math.Floor((double)(formWidth/2-1)), 18);
+			this.face.Location = new System.Drawing.Point(formWidth/2-1, 18);
 			this.face.Name = "face";
 			this.face.Size = new System.Drawing.Size(24, 24);
 			this.face.TabIndex = 14;
