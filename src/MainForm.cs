@@ -194,7 +194,7 @@ namespace Minesweeper02
 		/// Saves the new size with the IsContinue flag set and closes the form. Main then sees the
 		/// flag and builds a fresh form at the new size.
 		/// </summary>
-		private void ResetAtrribute(string _level,int _columns,int _rows,int _totalMine)
+		private void ResetAttribute(string _level,int _columns,int _rows,int _totalMine)
 		{
 			MineResourceSet gs = new MineResourceSet("Play.resources");
 			gs.SaveAttribute(_level,_columns,_rows,_totalMine,mark);
@@ -805,7 +805,7 @@ namespace Minesweeper02
 		{
 			MineResourceSet mrs = new MineResourceSet("Minesweeper.resources");
 			string[] bgr = mrs.LoadGameLevel("Beginner");
-			ResetAtrribute("Beginner",int.Parse(bgr[0]),int.Parse(bgr[1]),int.Parse(bgr[2]));
+			ResetAttribute("Beginner",int.Parse(bgr[0]),int.Parse(bgr[1]),int.Parse(bgr[2]));
 			beginnermenu.Checked=true;
 		}
 
@@ -813,7 +813,7 @@ namespace Minesweeper02
 		{
 			MineResourceSet mrs = new MineResourceSet("Minesweeper.resources");
 			string[] imd = mrs.LoadGameLevel("Intermediate");
-			ResetAtrribute("Intermediate",int.Parse(imd[0]),int.Parse(imd[1]),int.Parse(imd[2]));
+			ResetAttribute("Intermediate",int.Parse(imd[0]),int.Parse(imd[1]),int.Parse(imd[2]));
 			intermediatemenu.Checked = true;
 		}
 
@@ -821,7 +821,7 @@ namespace Minesweeper02
 		{
 			MineResourceSet mrs = new MineResourceSet("Minesweeper.resources");
 			string[] epr = mrs.LoadGameLevel("Expert");
-			ResetAtrribute("Expert",int.Parse(epr[0]),int.Parse(epr[1]),int.Parse(epr[2]));
+			ResetAttribute("Expert",int.Parse(epr[0]),int.Parse(epr[1]),int.Parse(epr[2]));
 			expertmenu.Checked = true;
 		}
 

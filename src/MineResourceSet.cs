@@ -5,7 +5,7 @@ namespace Minesweeper02
 {
     /// <summary>
     /// Every public call reopens the resource file; the string fields are only a scratch copy that
-    /// ConstructorPlay refreshes first.
+    /// LoadPlay refreshes first.
     /// </summary>
     public class MineResourceSet
     {	
@@ -16,7 +16,7 @@ namespace Minesweeper02
         private string expertBestTime;
         private string expertPlayerName;
 
-        private string lastestLevel,lastestColumns,lastestRows,lastestMines;
+        private string latestLevel,latestColumns,latestRows,latestMines;
         private string mark;
         private string isContinue;
 
@@ -96,7 +96,7 @@ namespace Minesweeper02
         /// Reloads all twelve stored values. Each mutator calls this first, so SavePlay writes back
         /// the keys it did not change with their stored values, not null.
         /// </summary>
-        private void ConstructorPlay() 
+        private void LoadPlay() 
         {
             ResourceSet attribute = new ResourceSet(filename);
             beginnerBestTime=attribute.GetString("Beginner.BestTime");
@@ -108,10 +108,10 @@ namespace Minesweeper02
             expertBestTime=attribute.GetString("Expert.BestTime");
             expertPlayerName=attribute.GetString("Expert.PlayerName");
 
-            lastestLevel=attribute.GetString("Lastest.Level");                        
-            lastestColumns=attribute.GetString("Lastest.Columns");
-            lastestRows=attribute.GetString("Lastest.Rows");
-            lastestMines=attribute.GetString("Lastest.Mines");
+            latestLevel=attribute.GetString("Lastest.Level");                        
+            latestColumns=attribute.GetString("Lastest.Columns");
+            latestRows=attribute.GetString("Lastest.Rows");
+            latestMines=attribute.GetString("Lastest.Mines");
 
             mark = attribute.GetString("Mark");
             isContinue = attribute.GetString("IsContinue");
@@ -131,10 +131,10 @@ namespace Minesweeper02
             attribute.AddResource("Expert.BestTime",expertBestTime);
             attribute.AddResource("Expert.PlayerName",expertPlayerName);
 
-            attribute.AddResource("Lastest.Level",lastestLevel);            
-            attribute.AddResource("Lastest.Columns",lastestColumns);
-            attribute.AddResource("Lastest.Rows",lastestRows);
-            attribute.AddResource("Lastest.Mines",lastestMines);
+            attribute.AddResource("Lastest.Level",latestLevel);            
+            attribute.AddResource("Lastest.Columns",latestColumns);
+            attribute.AddResource("Lastest.Rows",latestRows);
+            attribute.AddResource("Lastest.Mines",latestMines);
 
             attribute.AddResource("Mark",mark);
             attribute.AddResource("IsContinue",isContinue);
@@ -146,15 +146,15 @@ namespace Minesweeper02
 
         public string[] LoadAttributeStartGame()
         {
-            ConstructorPlay();
+            LoadPlay();
             // Layout: [0] level, [1] columns, [2] rows, [3] mines, [4] mark "1" or "0", [5] best
             // time and [6] player name for that level.
             string []attributestartgame = new string[7];
             
-            attributestartgame[0] = lastestLevel;
-            attributestartgame[1] = lastestColumns;
-            attributestartgame[2] = lastestRows;
-            attributestartgame[3] = lastestMines;
+            attributestartgame[0] = latestLevel;
+            attributestartgame[1] = latestColumns;
+            attributestartgame[2] = latestRows;
+            attributestartgame[3] = latestMines;
            
             attributestartgame[4] = mark;
 
@@ -199,7 +199,7 @@ namespace Minesweeper02
         
         public string[] LoadBestTime()
         {
-            ConstructorPlay();
+            LoadPlay();
             // Pairs of time and name: [0,1] Beginner, [2,3] Intermediate, [4,5] Expert.
             string []besttime = new string[6];
             
@@ -215,7 +215,7 @@ namespace Minesweeper02
         
         public void SaveBestTime(string _level,string _besttime ,string _playername)
         {
-            ConstructorPlay();
+            LoadPlay();
             switch(_level)
             {
                 case "Beginner":
@@ -240,11 +240,11 @@ namespace Minesweeper02
         
         /// <summary>
         /// Sets every level to "999" and "Anonymous"; the last board settings and flags survive
-        /// because ConstructorPlay loaded them first.
+        /// because LoadPlay loaded them first.
         /// </summary>
         public void ResetDefaultBestTime()
         {
-            ConstructorPlay();
+            LoadPlay();
 
             beginnerBestTime="999";
             beginnerPlayerName="Anonymous";
@@ -264,12 +264,12 @@ namespace Minesweeper02
         /// </summary>
         public void SaveAttribute(string _level,int _columns,int _rows,int _mines,bool _mark)
         {
-            ConstructorPlay();
+            LoadPlay();
             
-            lastestLevel = _level;
-            lastestColumns = _columns.ToString();
-            lastestRows = _rows.ToString();
-            lastestMines = _mines.ToString();
+            latestLevel = _level;
+            latestColumns = _columns.ToString();
+            latestRows = _rows.ToString();
+            latestMines = _mines.ToString();
             if (_mark) mark = "1" ; else mark ="0";
 
             SavePlay();
@@ -278,7 +278,7 @@ namespace Minesweeper02
         
         public bool IsContinue() 
         {
-            ConstructorPlay();
+            LoadPlay();
 
             // Any other value, including null from a missing key, reads as false.
             return isContinue == "1";
@@ -286,7 +286,7 @@ namespace Minesweeper02
 
         public void SetIsContinue(bool iscontinue) 
         {
-            ConstructorPlay();
+            LoadPlay();
 
             if (iscontinue) isContinue="1" ; else isContinue="0";
 
