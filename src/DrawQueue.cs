@@ -1,7 +1,5 @@
 namespace Minesweeper02
 {
-	using System.Windows.Forms;
-
 	/// <summary>
 	/// 定义一个结构体,用于传递图片信息.
 	/// </summary>

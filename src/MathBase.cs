@@ -181,7 +181,7 @@ namespace Minesweeper02
 		{
 			Lift();
 			int i = y*columns+x;
-			if(cells[i].Status > 8 || cells[i].NearMineRemain != 0) return;
+			if(cells[i].Status >= Covered || cells[i].NearMineRemain != 0) return;
 			foreach(int j in Around(i)) Open(j);
 			CheckWin();
 		}

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Minesweeper02.Tests
 {
-    /// <summary>One test a job of the game, through MainForm as Main builds it.</summary>
+    /// <summary>One test for each thing the game does, through MainForm as Main builds it.</summary>
     public class GameTests : Game
     {
         private static readonly MouseButtons L = MouseButtons.Left, R = MouseButtons.Right;

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Minesweeper02.Tests
 {
-    /// <summary>The rules under the jobs: MathBase, the mouse translation and the saved settings.</summary>
+    /// <summary>The rules that the game rests on: MathBase, the mouse translation and the saved settings.</summary>
     public class RuleTests : Game
     {
         /// <summary>Empties the queue as (column, row, image) triples.</summary>
